@@ -1,0 +1,75 @@
+using UnityEngine;
+
+/// <summary>
+/// Double-score button: a timed effect, locked for five levels after use.
+/// </summary>
+public class x2 : MonoBehaviour {
+	
+	public Player pl;
+	public float duration;
+	public string Pow;
+	public bool x2On;
+	public bool use;
+	public GameObject bg;
+    public Color disabled;
+    public Color enabled;
+	public int lvl;
+
+	void Awake()
+	{
+		if(PlayerPrefs.GetInt(Pow) == 0)
+		{
+			gameObject.GetComponent<UISprite>().enabled = false;
+			gameObject.collider.isTrigger = true;
+			bg.SetActive(false);
+		}
+	}
+	
+	void Update()
+	{	
+		if(PlayerPrefs.GetInt(Pow) == 0 && use)
+		{
+			gameObject.SetActive(false);
+			bg.SetActive(false);
+		}	
+
+		if(x2On)
+		{
+			gameObject.GetComponent<UISprite>().fillAmount += Time.deltaTime / duration;
+		}
+		if(gameObject.GetComponent<UISprite>().fillAmount >= 0.98f && gameObject.GetComponent<UISprite>().fillAmount < 0.998f && !use)
+		{
+			x2On = false;
+			gameObject.GetComponent<UISprite>().color = disabled;
+			gameObject.collider.enabled = false;		
+			bg.SetActive(false);
+			gameObject.GetComponent<UISprite>().fillAmount = 1;
+			use = true;			
+		}
+		// Unlike the branch above, this needs !use, but use was set true just above, so it only
+		// fires when that branch did not.
+		if(gameObject.GetComponent<UISprite>().fillAmount >= 0.98f && gameObject.GetComponent<UISprite>().fillAmount < 0.998f && !use && PlayerPrefs.GetInt(Pow) == 0)
+		{
+			PlayerPrefs.SetInt("Multiply", 1);
+		}
+		if(pl.lvl - lvl >= 5 && PlayerPrefs.GetInt(Pow) > 0 && use)
+		{
+			bg.SetActive(true);			
+			use = false;	
+			gameObject.collider.enabled = true;
+			gameObject.GetComponent<UISprite>().color = enabled;
+		}		
+	}
+	
+	void OnClick () 
+	{		
+		gameObject.collider.enabled = false;
+		
+		if(PlayerPrefs.GetInt(Pow) > 0 && !use)
+		{			
+			gameObject.GetComponent<UISprite>().fillAmount = 0;
+			x2On = true;
+			PlayerPrefs.SetInt (Pow, PlayerPrefs.GetInt(Pow) - 1);
+		}
+	}
+}
