@@ -88,8 +88,9 @@ public class Music : MonoBehaviour {
 	  TempClip=SoundClip[Random.Range(0,SoundClip.Length)];
 	  audio.clip=TempClip;
 	}
-	if(TempC!=TempClip)
+	else
 	{
+		TempClip=TempC;
 		audio.clip=TempClip;
 	}
 

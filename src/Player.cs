@@ -209,15 +209,15 @@ public class Player : MonoBehaviour {
 					o.transform.DetachChildren();					
 				} 						
 				
-				// Drops the block back to the start height so the next frame does not level up
-				// again.
-				to.y = 75;
-				StartCoroutine(Blink());
-				Color color = LevelUp.color;
-				color.a = 0.1f;
-				LevelUp.color = color;				
 				Destroy(o);		
 			}						
+			// Drops the block back to the start height so the next frame does not level up
+			// again.
+			to.y = 75;
+			StartCoroutine(Blink());
+			Color color = LevelUp.color;
+			color.a = 0.1f;
+			LevelUp.color = color;				
 			level_up = true;			
 		}
 		
