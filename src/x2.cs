@@ -40,17 +40,12 @@ public class x2 : MonoBehaviour {
 		if(gameObject.GetComponent<UISprite>().fillAmount >= 0.98f && gameObject.GetComponent<UISprite>().fillAmount < 0.998f && !use)
 		{
 			x2On = false;
+			PlayerPrefs.SetInt("Multiply", 1);
 			gameObject.GetComponent<UISprite>().color = disabled;
 			gameObject.collider.enabled = false;		
 			bg.SetActive(false);
 			gameObject.GetComponent<UISprite>().fillAmount = 1;
 			use = true;			
-		}
-		// Unlike the branch above, this needs !use, but use was set true just above, so it only
-		// fires when that branch did not.
-		if(gameObject.GetComponent<UISprite>().fillAmount >= 0.98f && gameObject.GetComponent<UISprite>().fillAmount < 0.998f && !use && PlayerPrefs.GetInt(Pow) == 0)
-		{
-			PlayerPrefs.SetInt("Multiply", 1);
 		}
 		if(pl.lvl - lvl >= 5 && PlayerPrefs.GetInt(Pow) > 0 && use)
 		{
@@ -67,8 +62,11 @@ public class x2 : MonoBehaviour {
 		
 		if(PlayerPrefs.GetInt(Pow) > 0 && !use)
 		{			
+			lvl = pl.lvl;
+			
 			gameObject.GetComponent<UISprite>().fillAmount = 0;
 			x2On = true;
+			PlayerPrefs.SetInt("Multiply", 2);
 			PlayerPrefs.SetInt (Pow, PlayerPrefs.GetInt(Pow) - 1);
 		}
 	}

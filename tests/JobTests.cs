@@ -51,6 +51,16 @@ public class JobTests {
 		return shape.GetComponent<Obj>().col;
 	}
 
+	/// <summary>Lifts the player by Player's own level change, in frames of their own: a shape
+	/// caught or cleared in the same frame is still found without its burst child.</summary>
+	void Lift (int levels) {
+		for (int i = 0; i < levels; i++) {
+			Do("run 0.016");
+			pl.ChangeLevel(true);
+			Do("run 0.016");
+		}
+	}
+
 	static Color SpriteColor (string name) {
 		return Host.Find(name).GetComponent<UISprite>().color;
 	}
@@ -114,8 +124,7 @@ public class JobTests {
 	[Fact]
 	public void FallingToTheBottomEndsTheGameAndKeepsTheBest () {
 		Begin("_1", 10);
-		pl.ChangeLevel(true);
-		pl.ChangeLevel(true);
+		Lift(2);
 		Hit(true);
 		Hit(false);
 		Hit(false);
@@ -225,12 +234,9 @@ public class JobTests {
 		Assert.Equal("2", pl.level.text);
 		Do("run 0.016");
 		Assert.Equal("ChangeLvl takes no taps now\n", Host.Do("click ChangeLvl"));
-		for (int i = 0; i < 3; i++)
-			pl.ChangeLevel(true);
-		Do("run 0.016");
+		Lift(3);
 		Assert.Equal("ChangeLvl takes no taps now\n", Host.Do("click ChangeLvl"));
-		pl.ChangeLevel(true);
-		Do("run 0.016");
+		Lift(1);
 		Do("click ChangeLvl");
 		Assert.Equal(7, pl.lvl);
 		Do("run 0.016");
@@ -261,6 +267,29 @@ public class JobTests {
 		Assert.Equal(0.5f, Time.timeScale);
 		Do("run 2");
 		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void DoubleScoreDoublesCatchesForItsDurationThenLocksForFiveLevels () {
+		Begin("x2", 2);
+		Lift(2);
+		Hit(true);
+		Assert.Equal(15, pl.cur_scr);
+		Assert.Equal(93, pl.to.y);
+		GameObject shape = Shape(true);
+		Do("click x2");
+		Do("hit " + shape.name);
+		Assert.Equal(15 + 30, pl.cur_scr);
+		Assert.Equal(93 + 36, pl.to.y);
+		Do("run 5.5");
+		Hit(true);
+		Assert.Equal(15 + 30 + 15, pl.cur_scr);
+		Assert.Equal(93 + 36 + 18, pl.to.y);
+		Lift(4);
+		Assert.Equal("x2 takes no taps now\n", Host.Do("click x2"));
+		Lift(1);
+		Do("click x2");
+		Assert.Equal(2, PlayerPrefs.GetInt("Multiply"));
 	}
 
 	[Fact]
