@@ -40,9 +40,9 @@ public class Magnet : MonoBehaviour {
 			// Fills from 0 to 1 across duration seconds of scaled time.
 			gameObject.GetComponent<UISprite>().fillAmount += Time.deltaTime / duration;
 		}
-		// The window 0.98 to 0.998 catches the end of the timer; setting fill to 1 straight after
+		// A fill of 0.98 or more while the magnet runs ends the timer; clearing Magn straight after
 		// keeps it from firing twice.
-		if(gameObject.GetComponent<UISprite>().fillAmount >= 0.98f && gameObject.GetComponent<UISprite>().fillAmount < 0.998f  && !use)
+		if(gameObject.GetComponent<UISprite>().fillAmount >= 0.98f && Magn && !use)
 		{
 			gameObject.collider.enabled = false;			
 			gameObject.GetComponent<UISprite>().color = disabled;

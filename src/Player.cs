@@ -174,18 +174,17 @@ public class Player : MonoBehaviour {
 			gameObject.audio.Play();
 
 			// Raised before the reward and table lookup, so the bonus is 20 * new level and
-			// diff[lvl - 1] is the new level's row.
+			// diff[lvl - 1] is the new level's row; a level past the filled rows keeps the last one.
 			lvl++;
 			
 			cur_scr += 20*lvl*PlayerPrefs.GetInt("Multiply");
 
-			// Reads diff[lvl - 1]; once lvl goes past the filled rows this throws.
-			spawn.maxT_Change_Spawner = diff[lvl - 1].maxT_Change_Spawner;
-			spawn.maxT_obj_spwn = diff[lvl - 1].maxT_obj_spwn;
-			spawn.max_obj_on_Spawner = diff[lvl - 1].max_obj_on_Spawner;
-			spawn.minT_Change_Spawner = diff[lvl - 1].minT_Change_Spawner;
-			spawn.minT_obj_spwn = diff[lvl - 1].minT_obj_spwn;
-			spawn.min_obj_on_Spawner = diff[lvl - 1].min_obj_on_Spawner;
+			spawn.maxT_Change_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].maxT_Change_Spawner;
+			spawn.maxT_obj_spwn = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].maxT_obj_spwn;
+			spawn.max_obj_on_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].max_obj_on_Spawner;
+			spawn.minT_Change_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].minT_Change_Spawner;
+			spawn.minT_obj_spwn = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].minT_obj_spwn;
+			spawn.min_obj_on_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].min_obj_on_Spawner;
 
 			level.text = lvl.ToString();
 			
@@ -209,6 +208,7 @@ public class Player : MonoBehaviour {
 					o.transform.DetachChildren();					
 				} 						
 				
+				o.tag = "Untagged";
 				Destroy(o);		
 			}						
 			// Drops the block back to the start height so the next frame does not level up
@@ -306,6 +306,7 @@ public class Player : MonoBehaviour {
 					o.transform.FindChild("boomB").particleSystem.Play();
 					o.transform.DetachChildren();
 				} 											
+				o.tag = "Untagged";
 				Destroy(o);		
 			}
 			
@@ -373,6 +374,8 @@ public class Player : MonoBehaviour {
 				part.particleSystem.Play();	
 				part.audio.Play();
 			
+				// Untagged at once: until the frame ends it is still found, without its burst.
+				hit.gameObject.tag = "Untagged";
 				Destroy(hit.gameObject);
 				
 				yield return new WaitForSeconds(0.05f);
@@ -406,6 +409,7 @@ public class Player : MonoBehaviour {
 						o.transform.DetachChildren();					
 					} 						
 					
+					o.tag = "Untagged";
 					Destroy(o);		
 				}
 				
@@ -473,12 +477,12 @@ public class Player : MonoBehaviour {
 			
 			level.text = lvl.ToString();
 			
-			spawn.maxT_Change_Spawner = diff[lvl - 1].maxT_Change_Spawner;
-			spawn.maxT_obj_spwn = diff[lvl - 1].maxT_obj_spwn;
-			spawn.max_obj_on_Spawner = diff[lvl - 1].max_obj_on_Spawner;
-			spawn.minT_Change_Spawner = diff[lvl - 1].minT_Change_Spawner;
-			spawn.minT_obj_spwn = diff[lvl - 1].minT_obj_spwn;
-			spawn.min_obj_on_Spawner = diff[lvl - 1].min_obj_on_Spawner;
+			spawn.maxT_Change_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].maxT_Change_Spawner;
+			spawn.maxT_obj_spwn = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].maxT_obj_spwn;
+			spawn.max_obj_on_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].max_obj_on_Spawner;
+			spawn.minT_Change_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].minT_Change_Spawner;
+			spawn.minT_obj_spwn = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].minT_obj_spwn;
+			spawn.min_obj_on_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].min_obj_on_Spawner;
 			
 			GameObject[] objs = GameObject.FindGameObjectsWithTag("Obj");
 
@@ -501,6 +505,7 @@ public class Player : MonoBehaviour {
 					o.transform.DetachChildren();					
 				} 						
 
+				o.tag = "Untagged";
 				Destroy(o);		
 				
 			}			
@@ -514,12 +519,12 @@ public class Player : MonoBehaviour {
 
 			level.text = lvl.ToString();
 
-			spawn.maxT_Change_Spawner = diff[lvl - 1].maxT_Change_Spawner;
-			spawn.maxT_obj_spwn = diff[lvl - 1].maxT_obj_spwn;
-			spawn.max_obj_on_Spawner = diff[lvl - 1].max_obj_on_Spawner;
-			spawn.minT_Change_Spawner = diff[lvl - 1].minT_Change_Spawner;
-			spawn.minT_obj_spwn = diff[lvl - 1].minT_obj_spwn;
-			spawn.min_obj_on_Spawner = diff[lvl - 1].min_obj_on_Spawner;
+			spawn.maxT_Change_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].maxT_Change_Spawner;
+			spawn.maxT_obj_spwn = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].maxT_obj_spwn;
+			spawn.max_obj_on_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].max_obj_on_Spawner;
+			spawn.minT_Change_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].minT_Change_Spawner;
+			spawn.minT_obj_spwn = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].minT_obj_spwn;
+			spawn.min_obj_on_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].min_obj_on_Spawner;
 
 			GameObject[] objs1 = GameObject.FindGameObjectsWithTag("Obj");
 			
@@ -541,6 +546,7 @@ public class Player : MonoBehaviour {
 					o1.transform.DetachChildren();					
 				} 						
 
+				o1.tag = "Untagged";
 				Destroy(o1);		
 				
 			}	

@@ -40,7 +40,7 @@ public class SlowMotion : MonoBehaviour {
 			gameObject.GetComponent<UISprite>().fillAmount += Time.deltaTime / duration;
 			on = true;
 		}
-		if(gameObject.GetComponent<UISprite>().fillAmount >= 0.98f && gameObject.GetComponent<UISprite>().fillAmount < 0.998f && !use)
+		if(gameObject.GetComponent<UISprite>().fillAmount >= 0.98f && slomo && !use)
 		{
 			gameObject.collider.enabled = false;			
 			gameObject.GetComponent<UISprite>().color = disabled;

@@ -37,7 +37,7 @@ public class x2 : MonoBehaviour {
 		{
 			gameObject.GetComponent<UISprite>().fillAmount += Time.deltaTime / duration;
 		}
-		if(gameObject.GetComponent<UISprite>().fillAmount >= 0.98f && gameObject.GetComponent<UISprite>().fillAmount < 0.998f && !use)
+		if(gameObject.GetComponent<UISprite>().fillAmount >= 0.98f && x2On && !use)
 		{
 			x2On = false;
 			PlayerPrefs.SetInt("Multiply", 1);

@@ -96,6 +96,11 @@ namespace UnityEngine
 			return (float)System.Math.Sqrt(f);
 		}
 
+		public static int Min(int a, int b)
+		{
+			return a < b ? a : b;
+		}
+
 		/// <summary>min when value is below min, else max when it is above max, else value.</summary>
 		public static float Clamp(float value, float min, float max)
 		{

@@ -51,8 +51,7 @@ public class JobTests {
 		return shape.GetComponent<Obj>().col;
 	}
 
-	/// <summary>Lifts the player by Player's own level change, in frames of their own: a shape
-	/// caught or cleared in the same frame is still found without its burst child.</summary>
+	/// <summary>Lifts the player by Player's own level change, in frames of their own.</summary>
 	void Lift (int levels) {
 		for (int i = 0; i < levels; i++) {
 			Do("run 0.016");
@@ -119,6 +118,16 @@ public class JobTests {
 		Do("run 0.066");
 		Assert.Equal(3, pl.lvl);
 		Assert.Equal(pl.On_Off[0], SpriteColor("CurrentSprite"));
+
+		// Past the last filled row of the table, the levels keep its timing.
+		pl.lvl = pl.Maxlvl - 1;
+		pl.to.y = 188;
+		Do("run 0.1");
+		Assert.Equal(pl.Maxlvl, pl.lvl);
+		Assert.Equal(75, pl.to.y);
+		Assert.Equal(pl.diff[pl.Maxlvl - 2].maxT_obj_spwn, pl.spawn.maxT_obj_spwn);
+		pl.ChangeLevel(true);
+		Assert.Equal(pl.Maxlvl + 1, pl.lvl);
 	}
 
 	[Fact]
@@ -229,16 +238,22 @@ public class JobTests {
 	[Fact]
 	public void LevelSkipLocksForFiveLevelsAndHidesWhenSpent () {
 		Begin("ChangeLvl", 2);
+		// A tap in the frame of a catch, or of a miss, does not find the shapes they removed.
+		Hit(true);
 		Do("click ChangeLvl");
 		Assert.Equal(2, pl.lvl);
 		Assert.Equal("2", pl.level.text);
+		Assert.Equal(75, pl.to.y);
+		Assert.Equal(1, PlayerPrefs.GetInt("ChangeLvl"));
 		Do("run 0.016");
 		Assert.Equal("ChangeLvl takes no taps now\n", Host.Do("click ChangeLvl"));
 		Lift(3);
 		Assert.Equal("ChangeLvl takes no taps now\n", Host.Do("click ChangeLvl"));
 		Lift(1);
+		Hit(false);
 		Do("click ChangeLvl");
 		Assert.Equal(7, pl.lvl);
+		Assert.Equal(75, pl.to.y);
 		Do("run 0.016");
 		Assert.Null(Host.Find("ChangeLvl"));
 	}
@@ -267,6 +282,22 @@ public class JobTests {
 		Assert.Equal(0.5f, Time.timeScale);
 		Do("run 2");
 		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void PowersEndAlsoWhenOneFrameStepsPastTheEndOfTheTimer () {
+		Begin("Magnet", 1, "SlowMotion", 1, "x2", 1);
+		Magnet magnet = Host.Find("Magnet").GetComponent<Magnet>();
+		magnet.duration = 0.2f;
+		Host.Find("SlowMotion").GetComponent<SlowMotion>().duration = 0.2f;
+		Host.Find("x2").GetComponent<x2>().duration = 0.2f;
+		Do("click Magnet");
+		Do("click SlowMotion");
+		Do("click x2");
+		Do("run 1");
+		Assert.False(magnet.mag.enabled);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(1, PlayerPrefs.GetInt("Multiply"));
 	}
 
 	[Fact]
