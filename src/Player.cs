@@ -61,15 +61,15 @@ public class Player : MonoBehaviour {
 		for (int i = 0; i < (Maxlvl - 1); i++) {
 			// Shrinks with level: level index 0 gives sqrt(2)/1.2 ≈ 1.18, index 3 gives
 			// sqrt(8)/4.8 ≈ 0.59, so later levels spawn faster.
-			float lvlminus1 = Mathf.Sqrt((i + 1) * 2) / ((i + 1) * 1.2f);
+			float interval = Mathf.Sqrt((i + 1) * 2) / ((i + 1) * 1.2f);
 
-			diff[i].maxT_Change_Spawner = lvlminus1 + 0.07f;
-			diff[i].minT_Change_Spawner = lvlminus1 - lvlminus1/1.4f + 0.09f;
+			diff[i].maxT_Change_Spawner = interval + 0.07f;
+			diff[i].minT_Change_Spawner = interval - interval/1.4f + 0.09f;
 			// Random.Range with ints excludes the upper bound, so max is 2 or 3 and min is 1 or 2.
 			diff[i].max_obj_on_Spawner = Random.Range(2,4);
 			diff[i].min_obj_on_Spawner = Random.Range(1,3);
-			diff[i].minT_obj_spwn = lvlminus1 / 1.2f;
-			diff[i].maxT_obj_spwn = lvlminus1 / 1.1f;
+			diff[i].minT_obj_spwn = interval / 1.2f;
+			diff[i].maxT_obj_spwn = interval / 1.1f;
 		} 
 		to = Current.transform.localPosition;
 		
@@ -215,9 +215,9 @@ public class Player : MonoBehaviour {
 			// again.
 			to.y = 75;
 			StartCoroutine(Blink());
-			Color color = LevelUp.color;
-			color.a = 0.1f;
-			LevelUp.color = color;				
+			Color fade = LevelUp.color;
+			fade.a = 0.1f;
+			LevelUp.color = fade;				
 			level_up = true;			
 		}
 		
@@ -312,9 +312,9 @@ public class Player : MonoBehaviour {
 			
 			to.y = 75;
 			
-			Color color = LevelUp.color;
-			color.a = 0.4f;
-			LevelUp.color = color;
+			Color fade = LevelUp.color;
+			fade.a = 0.4f;
+			LevelUp.color = fade;
 			
 			PlayerPrefs.SetInt("ExtraLife",PlayerPrefs.GetInt("ExtraLife") - 1);
 			ex_l.Upd();
@@ -526,37 +526,37 @@ public class Player : MonoBehaviour {
 			spawn.minT_obj_spwn = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].minT_obj_spwn;
 			spawn.min_obj_on_Spawner = diff[Mathf.Min(lvl, Maxlvl - 1) - 1].min_obj_on_Spawner;
 
-			GameObject[] objs1 = GameObject.FindGameObjectsWithTag("Obj");
+			GameObject[] objs = GameObject.FindGameObjectsWithTag("Obj");
 			
-			foreach(GameObject o1 in objs1) 
+			foreach(GameObject o in objs) 
 			{
-				if(o1.name == "Circule(Clone)")
+				if(o.name == "Circule(Clone)")
 				{
-					o1.transform.FindChild("boomG").particleSystem.Play();
-					o1.transform.DetachChildren();					
+					o.transform.FindChild("boomG").particleSystem.Play();
+					o.transform.DetachChildren();					
 				}
-				if(o1.name == "Square(Clone)")
+				if(o.name == "Square(Clone)")
 				{
-					o1.transform.FindChild("boomR").particleSystem.Play();
-					o1.transform.DetachChildren();					
+					o.transform.FindChild("boomR").particleSystem.Play();
+					o.transform.DetachChildren();					
 				}
-				if(o1.name == "Triangle(Clone)")
+				if(o.name == "Triangle(Clone)")
 				{
-					o1.transform.FindChild("boomB").particleSystem.Play();
-					o1.transform.DetachChildren();					
+					o.transform.FindChild("boomB").particleSystem.Play();
+					o.transform.DetachChildren();					
 				} 						
 
-				o1.tag = "Untagged";
-				Destroy(o1);		
+				o.tag = "Untagged";
+				Destroy(o);		
 				
 			}	
 
 			to.y = 75;
 		} 
 		
-		Color color1 = LevelUp.color;
-		color1.a = 0.4f;
-		LevelUp.color = color1; 
+		Color fade = LevelUp.color;
+		fade.a = 0.4f;
+		LevelUp.color = fade; 
 	}	
 	
 	/// <summary>
