@@ -70,8 +70,8 @@ public class Spawn : MonoBehaviour {
 		// list.
 		int id = Random.Range (0, 3);
 		// The maximum count is exclusive, so max_obj_on_Spawner itself is never drawn.
-		int max = Random.Range (min_obj_on_Spawner, max_obj_on_Spawner);
-		spw.GetComponent<Spawner>().StartSpawn(max,id,minT_obj_spwn,maxT_obj_spwn);
+		int count = Random.Range (min_obj_on_Spawner, max_obj_on_Spawner);
+		spw.GetComponent<Spawner>().StartSpawn(count,id,minT_obj_spwn,maxT_obj_spwn);
 		// After a random delay another spawner is picked, which may be the same one; a new burst
 		// can overlap the previous one still running.
 		yield return new WaitForSeconds(Random.Range(minT_Change_Spawner,maxT_Change_Spawner));

@@ -6,17 +6,17 @@ public class Spawner : MonoBehaviour {
 	public GameObject[] Objs;
 
 	
-	public void StartSpawn(int max,int id, float w1, float w2){
-		StartCoroutine(StartS(max,id,w1,w2));
+	public void StartSpawn(int count,int id, float minWait, float maxWait){
+		StartCoroutine(StartS(count,id,minWait,maxWait));
 	}
 
 	/// <summary>
-	/// Spawns max objects, each after its own random wait between w1 and w2; a max of zero spawns
-	/// nothing.
+	/// Spawns count objects, each after its own random wait between minWait and maxWait; a count of
+	/// zero spawns nothing.
 	/// </summary>
-	IEnumerator StartS(int max, int id, float w1, float w2){
-		for (int i = 0;i < max;i++){
-			float wait = Random.Range(w1,w2);
+	IEnumerator StartS(int count, int id, float minWait, float maxWait){
+		for (int i = 0;i < count;i++){
+			float wait = Random.Range(minWait,maxWait);
 			yield return new WaitForSeconds(wait);
 			GameObject obj = Instantiate(Objs[id],gameObject.transform.position,Quaternion.identity) as GameObject;
 			obj.transform.parent = transform.parent;
