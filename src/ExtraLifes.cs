@@ -17,9 +17,9 @@ public class ExtraLifes : MonoBehaviour {
 	/// </summary>
 	public void Upd () 
 	{
-		int x = PlayerPrefs.GetInt(Pow);
+		int lives = PlayerPrefs.GetInt(Pow);
 		
-		switch(x)
+		switch(lives)
 		{
 		case 0:
 			hearts[0].color = a_alpha;

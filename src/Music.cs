@@ -82,15 +82,15 @@ public class Music : MonoBehaviour {
 	yield return new WaitForSeconds((TempClip.length-audio.time));
 
 
-	AudioClip TempC=SoundClip[Random.Range(0,SoundClip.Length)];
-	if(TempC==TempClip)
+	AudioClip nextClip=SoundClip[Random.Range(0,SoundClip.Length)];
+	if(nextClip==TempClip)
 	{
 	  TempClip=SoundClip[Random.Range(0,SoundClip.Length)];
 	  audio.clip=TempClip;
 	}
 	else
 	{
-		TempClip=TempC;
+		TempClip=nextClip;
 		audio.clip=TempClip;
 	}
 

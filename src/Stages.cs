@@ -49,8 +49,7 @@ public class Stages : MonoBehaviour {
 			PlayerPrefs.SetInt ("totalPX",(int)(20*stage*1.45f));
 			scr_a.scr_max = 40*stage*stage;
 			PlayerPrefs.SetInt("scr_achiv",40*stage*stage);
-			int pout = PlayerPrefs.GetInt("px_count");
-			PlayerPrefs.SetInt("px_count",pout+stage_reward);
+			PlayerPrefs.SetInt("px_count",PlayerPrefs.GetInt("px_count")+stage_reward);
 			PlayerPrefs.SetInt("st",stage);
 		}
 		stage_label.text = "STAGE " + stage;
