@@ -7,10 +7,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test for each job of shared/JOBS.md, played through the host's scenes and commands, then
-/// the rules those jobs rest on.
+/// One test for each thing the game offers, played through the host's scenes and commands, then
+/// the rules those rest on.
 /// </summary>
-public class JobTests {
+public class GameTests {
 
 	Player pl;
 
